@@ -63,6 +63,7 @@ public class MapViewPresenter : ViewBase<MapViewPresenter>
 
             case btnPlay:
 
+                GameMgr.Instance.police = false;
                 if (MapManager.Instance.currentMap.type == Map.Type.One)
                 {
                     GameMgr.Instance.police = true;

@@ -142,6 +142,8 @@ public class JobTests
         Assert.True(GameMgr.Instance.police);
         Do("btnBack1");
         Assert.True(Shown("btnMap0") && !Shown("btnType0"));
+        Do("btnNext", "btnType1", "btnPlay");
+        Assert.False(GameMgr.Instance.police);
     }
 
     [Fact]
