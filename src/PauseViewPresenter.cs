@@ -42,8 +42,7 @@ public class PauseViewPresenter : ViewBase<PauseViewPresenter>
 
     public void SetDefController()
     {
-        int temp = (int)SetManager.Instance.ControlType;
-        switch (temp)
+        switch (SetManager.Instance.ControlType)
         {
             case 0:
                 SetTiltController();
@@ -65,9 +64,9 @@ public class PauseViewPresenter : ViewBase<PauseViewPresenter>
         ImgDict["imgMirrors"].sprite = SetManager.Instance.UseMirrors ? on : off;
     }
 
-    private void SetController(int ty)
+    private void SetController(int type)
     {
-        InputSystem.inputSystem.SwitchController((int)ty);
+        InputSystem.inputSystem.SwitchController(type);
     }
 
     private void SetTiltController()

@@ -94,7 +94,7 @@ public class SetViewPresenter : ViewBase<SetViewPresenter>
         ShowSetWindow();
         UpdateSound(SetManager.Instance.SoundMute);
         UpdateMirrors(SetManager.Instance.UseMirrors);
-        dropCamera.value = (int)SetManager.Instance.CameraType;
-        dropControl.value = (int)SetManager.Instance.ControlType;
+        dropCamera.value = SetManager.Instance.CameraType;
+        dropControl.value = SetManager.Instance.ControlType;
     }
 }
