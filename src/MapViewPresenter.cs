@@ -201,7 +201,7 @@ public class MapViewPresenter : ViewBase<MapViewPresenter>
 
     private void Load()
     {
-        load.gameObject.SetActive(true);
+        load.SetActive(true);
         SceneManager.LoadScene("Play" + MapManager.Instance.currentMap.Id);
     }
 }

@@ -66,7 +66,7 @@ public class OverViewPresenter : ViewBase<OverViewPresenter>
 
     public void Show2()
     {
-        ViewObject.gameObject.SetActive(true);
+        ViewObject.SetActive(true);
         ImgDict["imgBroken"].gameObject.SetActive(false);
         ImgDict["imgOver"].gameObject.SetActive(true);
         Time.timeScale = 0;

@@ -35,11 +35,6 @@ namespace UnityEngine
             get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public void SetActive(bool value)
         {
             activeSelf = value;
