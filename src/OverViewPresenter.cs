@@ -64,7 +64,7 @@ public class OverViewPresenter : ViewBase<OverViewPresenter>
         Time.timeScale = 0;
     }
 
-    public void Show2()
+    public void ShowOver()
     {
         ViewObject.SetActive(true);
         ImgDict["imgBroken"].gameObject.SetActive(false);

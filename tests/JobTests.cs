@@ -377,7 +377,7 @@ public class JobTests
         Do("btnRestart");
         Assert.NotSame(over, OverViewPresenter.Instance);
         Assert.Equal(1, Time.timeScale);
-        OverViewPresenter.Instance.Show2();
+        OverViewPresenter.Instance.ShowOver();
         Assert.True(Shown("btnMenu"));
         Assert.Equal(0, Time.timeScale);
         Do("btnMenu");
