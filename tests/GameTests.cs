@@ -9,13 +9,13 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts the garage as the example does, with new managers, and plays the example's own lines.
-public class JobTests
+public class GameTests
 {
     StringWriter output = new StringWriter();
     Player player;
     MapManager maps;
 
-    public JobTests()
+    public GameTests()
     {
         GameMgr.Instance = new GameMgr();
         SetManager.Instance = new SetManager();
